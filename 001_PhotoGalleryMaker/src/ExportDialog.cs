@@ -6,7 +6,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Drawing.Drawing2D;
 using System.Threading;
-using ThumbnailView;
+using CustomControls;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Reflection;
 

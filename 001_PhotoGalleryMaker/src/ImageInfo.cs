@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using ThumbnailView;
+using CustomControls;
 using System.Timers;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Drawing.Imaging;
