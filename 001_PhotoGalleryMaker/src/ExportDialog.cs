@@ -115,7 +115,8 @@ namespace PhotoGalleryMaker
             
             EncoderParameters encoderParams = new EncoderParameters(1); 
             encoderParams.Param[0] = qualityParam; 
-            img.Save(path, jpegCodec, encoderParams);
+            // Image.Save goes to the native GDI+, which takes the platform's own separator.
+            img.Save(path.Replace('\\', Path.DirectorySeparatorChar), jpegCodec, encoderParams);
             img.Dispose();
         }
 
@@ -174,8 +175,8 @@ namespace PhotoGalleryMaker
                 double aspectRatio = (double)img.Width / (double)img.Height;
                 imgWidth = (int)(imgHeight * aspectRatio);
             }
-            // The output is 16-bit RGB565, so colour depth is reduced before the JPEG encoding.
-            Bitmap output = new Bitmap(imgWidth, imgHeight, PixelFormat.Format16bppRgb565);
+            // The output is 24-bit RGB, as the JPEG encoding keeps no alpha.
+            Bitmap output = new Bitmap(imgWidth, imgHeight, PixelFormat.Format24bppRgb);
             Graphics g = Graphics.FromImage(output);
             g.PixelOffsetMode = PixelOffsetMode.None;
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;

@@ -193,7 +193,7 @@ namespace CustomControls
 
             //Create a new thumb image
             Bitmap bmpNew;
-            bmpNew = new Bitmap(imgWidth, imgHeight, System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            bmpNew = new Bitmap(imgWidth, imgHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
             Graphics g = System.Drawing.Graphics.FromImage(bmpNew);
 
             int ImgNewWidth = imgWidth;
@@ -255,7 +255,7 @@ namespace CustomControls
 
             //Create a new thumb image
             Bitmap bmpTh;
-            bmpTh = new Bitmap(imgWidth, imgHeight, System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
+            bmpTh = new Bitmap(imgWidth, imgHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
             Graphics g = System.Drawing.Graphics.FromImage(bmpTh);
 
             int ImgNewWidth = imgWidth;
