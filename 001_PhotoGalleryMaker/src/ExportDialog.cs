@@ -31,6 +31,7 @@ namespace PhotoGalleryMaker
         /// </summary>
         public ExportDialog(string title, string directoryPath, List<ListViewItem> imageList, int thumbnailHeight, int imageHeight, string colorScheme, bool useHighSlide, bool exportFullPage, ZipExportType zipExportType)
         {            
+            InitializeComponent();
             Text = "Exporting \"" + title + "\"";
             this.title = title;
             this.exportFullPage = exportFullPage;
@@ -41,7 +42,6 @@ namespace PhotoGalleryMaker
             this.thumbnailHeight = thumbnailHeight;
             this.useHighSlide = useHighSlide;
             this.imageHeight = imageHeight;
-            InitializeComponent();
         }
 
         delegate void UpdateStatusDelegate(string value, int progressMin, int progressMax, int progress);
@@ -133,14 +133,14 @@ namespace PhotoGalleryMaker
         }
 
         /// <summary>
-        /// For a 1600x1200 photo at height 100: the width is over 100, so the height is 100 and the
-        /// width is floor(100 * 1.333) = 133.
+        /// For a 1600x1200 photo at height 100: the height is over 100, so the height is 100 and the
+        /// width is floor(100 * 1.333) = 133. A photo shorter than imgHeight keeps its size.
         /// </summary>
         public Image GetThumbnail(string fileName, int imgHeight)
         {
             int imgWidth;
             Image img = Image.FromFile(fileName);
-            imgHeight = (img.Width > imgHeight ? imgHeight : img.Height);
+            imgHeight = (img.Height > imgHeight ? imgHeight : img.Height);
             double aspectRatio = (double)img.Width / (double)img.Height;
             imgWidth = (int)Math.Floor(imgHeight * aspectRatio);
             Image thumb = img.GetThumbnailImage(imgWidth, imgHeight, null, new IntPtr());
@@ -171,7 +171,7 @@ namespace PhotoGalleryMaker
             }
             else
             {
-                imgHeight = (img.Width > imgHeight ? imgHeight : img.Height);
+                imgHeight = (img.Height > imgHeight ? imgHeight : img.Height);
                 double aspectRatio = (double)img.Width / (double)img.Height;
                 imgWidth = (int)(imgHeight * aspectRatio);
             }
