@@ -41,7 +41,11 @@ var hs = {
 		image.style.maxHeight = (window.innerHeight - hs.marginTop - hs.marginBottom) + 'px';
 		var text = document.createElement('div');
 		text.className = 'highslide-caption-shown';
-		text.appendChild(document.createTextNode((caption ? caption.textContent.trim() + ' ' : '') +
+		if (caption) {
+			text.appendChild(document.createTextNode(caption.textContent.trim()));
+			text.appendChild(document.createElement('br'));
+		}
+		text.appendChild(document.createTextNode(
 			hs.lang.number.replace('%1', gallery.indexOf(link) + 1).replace('%2', gallery.length)));
 		wrapper.appendChild(image);
 		wrapper.appendChild(text);
