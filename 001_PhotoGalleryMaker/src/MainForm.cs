@@ -27,8 +27,8 @@ namespace PhotoGalleryMaker
         }
 
         /// <summary>
-        /// The items stay in the order added until a sort is picked; Descending sets bAscending to
-        /// false, which swaps the sorter's operands.
+        /// The items stay in the order added until a sort is picked (Descending alone sorts by
+        /// name); Descending sets bAscending to false, which swaps the sorter's operands.
         /// </summary>
         private void Sort_Changed(object sender, EventArgs e)
         {
