@@ -62,8 +62,8 @@ namespace PhotoGalleryMaker.Tests
 
         /// <summary>
         /// Shows the dialog modally until it closes itself; "Confirm" is answered with the given
-        /// button, onTick runs on the dialog's thread every 50 ms, and after 60 s the dialog is
-        /// closed. Returns the dialog's title.
+        /// button, onTick runs on the dialog's thread every 50 ms, and a dialog still open after
+        /// 60 s fails the test. Returns the dialog's title.
         /// </summary>
         public static string Export(string folder, List<ListViewItem> items, int thumbnailHeight, int imageHeight, string colorScheme, bool useHighSlide, bool exportImages, ExportDialog.ZipExportType zip, DialogResult answer = DialogResult.Yes, Action<ExportDialog> onTick = null)
         {
@@ -86,6 +86,7 @@ namespace PhotoGalleryMaker.Tests
                 };
                 timer.Start();
                 dialog.ShowDialog();
+                Assert.True(DateTime.Now < end, "The dialog did not close by itself.");
                 return dialog.Text;
             }
         }
