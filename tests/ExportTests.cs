@@ -144,21 +144,18 @@ namespace PhotoGalleryMaker.Tests
         {
             List<ListViewItem> items = Enumerable.Range(0, 8).Select(i => Helpers.Item(Helpers.MakePhoto(photos, "p" + i + ".jpg", 2400, 1800, Color.Red), "P" + i)).ToList();
 
-            Helpers.Export(gallery, items, 100, 600, "Dark", true, true, ExportDialog.ZipExportType.ZIP_WEB_IMAGES, onTick: dialog =>
+            Action<ExportDialog>[] stops = { dialog => Helpers.Click(dialog, "Cancel"), dialog => dialog.Close() };
+            foreach (Action<ExportDialog> stop in stops)
             {
-                if (File.Exists(GalleryFile("index.files/p0_thumb.jpg")))
-                    Helpers.Click(dialog, "Cancel");
-            });
-            AssertStopped();
-
-            Directory.Delete(gallery, true);
-            Directory.CreateDirectory(gallery);
-            Helpers.Export(gallery, items, 100, 600, "Dark", true, true, ExportDialog.ZipExportType.ZIP_WEB_IMAGES, onTick: dialog =>
-            {
-                if (File.Exists(GalleryFile("index.files/p0_thumb.jpg")))
-                    dialog.Close();
-            });
-            AssertStopped();
+                Directory.Delete(gallery, true);
+                Directory.CreateDirectory(gallery);
+                Helpers.Export(gallery, items, 100, 600, "Dark", true, true, ExportDialog.ZipExportType.ZIP_WEB_IMAGES, onTick: dialog =>
+                {
+                    if (File.Exists(GalleryFile("index.files/p0_thumb.jpg")))
+                        stop(dialog);
+                });
+                AssertStopped();
+            }
         }
 
         private void AssertStopped()
