@@ -46,6 +46,9 @@ namespace PhotoGalleryMaker.Tests
             List<ListViewItem> items = TwoPhotos();
             items.Add(Helpers.Item(Helpers.MakePhoto(photos, "wide.jpg", 1000, 500, Color.Green), "Wide"));
             items.Add(Helpers.Item(Helpers.MakePhoto(photos, "tiny.jpg", 80, 200, Color.Green), "Tiny"));
+            string broken = Path.Combine(photos, "broken.jpg");
+            File.WriteAllText(broken, "not a photo");
+            items.Add(Helpers.Item(broken, "Broken"));
 
             string title = Helpers.Export(gallery, items, 100, 600, "Dark", true, true, ExportDialog.ZipExportType.ZIP_NONE);
 
@@ -57,6 +60,9 @@ namespace PhotoGalleryMaker.Tests
             Assert.Equal(new Size(1000, 500), SizeOf("wide_image.jpg"));
             Assert.Equal(new Size(40, 100), SizeOf("tiny_thumb.jpg"));
             Assert.Equal(new Size(80, 200), SizeOf("tiny_image.jpg"));
+            // An unreadable photo gets blank 4:3 pictures, and the export goes on.
+            Assert.Equal(new Size(133, 100), SizeOf("broken_thumb.jpg"));
+            Assert.Equal(new Size(800, 600), SizeOf("broken_image.jpg"));
             // "Dark" has no stylesheet of its own, so the default one is taken.
             Assert.Equal(File.ReadAllText(Path.Combine(res, "mainstyle.css")), File.ReadAllText(GalleryFile("index.files/mainstyle.css")));
             Assert.True(File.Exists(GalleryFile("highslide/highslide-with-gallery.js")));
@@ -66,7 +72,7 @@ namespace PhotoGalleryMaker.Tests
             string html = File.ReadAllText(GalleryFile("index.html"));
             Assert.Contains("<title>Trip</title>", html);
             Assert.DoesNotContain("download all photos", html);
-            string[] order = { "land", "port", "wide", "tiny" };
+            string[] order = { "land", "port", "wide", "tiny", "broken" };
             int[] positions = order.Select(name => html.IndexOf("href=\"index.files/" + name + "_image.jpg\" class=\"highslide\" onclick=\"return hs.expand(this)\"")).ToArray();
             Assert.DoesNotContain(-1, positions);
             Assert.Equal(positions.OrderBy(p => p), positions);
@@ -80,7 +86,9 @@ namespace PhotoGalleryMaker.Tests
         public void ZipChoices_SourceImagesAndWebImages_AreZippedUnderTheWebNames_WithTheLink()
         {
             List<ListViewItem> items = TwoPhotos();
-            Helpers.Export(gallery, items, 100, 600, "Dark", true, true, ExportDialog.ZipExportType.ZIP_SOURCE_IMAGES);
+            // A photo deleted after it was added is left out of the zip of the sources.
+            List<ListViewItem> withGone = items.Concat(new[] { Helpers.Item(Path.Combine(photos, "gone.jpg"), "Gone") }).ToList();
+            Helpers.Export(gallery, withGone, 100, 600, "Dark", true, true, ExportDialog.ZipExportType.ZIP_SOURCE_IMAGES);
             AssertZip(items.Select(item => (string)item.Tag).ToArray());
 
             File.Delete(GalleryFile("index.html"));

@@ -83,9 +83,44 @@ namespace PhotoGalleryMaker.Tests
             view.AddItems(new[] { photo, photo });
 
             Assert.False(Helpers.PumpUntil(() => view.Items.Cast<ListViewItem>().Any(item => item.ImageIndex > 0), 500));
+            Assert.True(view.IsLoading);
 
             view.ResumeThumbnailing();
             Assert.True(Helpers.PumpUntil(AllThumbnailed, 20000));
+            Assert.True(Helpers.PumpUntil(() => !view.IsLoading, 5000));
+        }
+
+        [Fact]
+        public void WithoutAWindow_TheQueueWaits_AndGoesOnWhenTheDialogIsShownAgain()
+        {
+            string photo = Helpers.MakePhoto(folder, "queued.jpg", 5000, 3750, Color.Red);
+            using (Form dialog = new Form())
+            using (ThumbnailView queued = new ThumbnailView())
+            using (Timer timer = new Timer())
+            {
+                dialog.Controls.Add(queued);
+                // Its thread does not keep the process alive when a view is never disposed.
+                Assert.True(((System.Threading.Thread)typeof(ThumbnailView).GetField("thumbThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(queued)).IsBackground);
+                // Items added before the view has a window get no thumbnail from the other thread.
+                queued.AddItems(Enumerable.Repeat(photo, 4).ToArray());
+                Assert.False(Helpers.PumpUntil(() => queued.LargeImageList.Images.Count > 1, 500));
+
+                // Closing the dialog while the second thumbnail is built must not end the process.
+                timer.Interval = 20;
+                timer.Tick += delegate
+                {
+                    if (queued.LargeImageList.Images.Count > 1)
+                        dialog.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                dialog.ShowDialog();
+                Helpers.PumpUntil(() => false, 1000);
+                Assert.Contains(queued.Items.Cast<ListViewItem>(), item => item.ImageIndex == 0);
+
+                timer.Stop();
+                dialog.Show();
+                Assert.True(Helpers.PumpUntil(() => queued.Items.Cast<ListViewItem>().All(item => item.ImageIndex > 0), 20000));
+            }
         }
 
         [Fact]

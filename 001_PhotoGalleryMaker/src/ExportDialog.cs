@@ -134,12 +134,21 @@ namespace PhotoGalleryMaker
 
         /// <summary>
         /// For a 1600x1200 photo at height 100: the height is over 100, so the height is 100 and the
-        /// width is floor(100 * 1.333) = 133. A photo shorter than imgHeight keeps its size.
+        /// width is floor(100 * 1.333) = 133. A photo shorter than imgHeight keeps its size. An
+        /// unreadable file yields a blank 4:3 thumbnail, as in ResizeImage.
         /// </summary>
         public Image GetThumbnail(string fileName, int imgHeight)
         {
             int imgWidth;
-            Image img = Image.FromFile(fileName);
+            Image img;
+            try
+            {
+                img = Image.FromFile(fileName);
+            }
+            catch
+            {
+                img = new Bitmap(imgHeight * 4 / 3, imgHeight);
+            }
             imgHeight = (img.Height > imgHeight ? imgHeight : img.Height);
             double aspectRatio = (double)img.Width / (double)img.Height;
             imgWidth = (int)Math.Floor(imgHeight * aspectRatio);
@@ -183,6 +192,7 @@ namespace PhotoGalleryMaker
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.CompositingQuality = CompositingQuality.HighQuality;
             g.DrawImage(img, 0, 0, imgWidth, imgHeight);
+            g.Dispose();
             img.Dispose();
             return output;
         }
@@ -400,9 +410,11 @@ namespace PhotoGalleryMaker
                 // The file keeps the source extension but is always JPEG-encoded; thumbnails use
                 // quality 50 and full images use 40.
                 saveJpeg(directoryPath + "\\index.files\\" + fileName + "_thumb" + ext, new Bitmap(img_thumb), 50);                
+                img_thumb.Dispose();
                 progressAmount++;
                 Image img = ResizeImage(file, imageHeight);
                 saveJpeg(directoryPath + "\\index.files\\" + fileName + "_image" + ext, new Bitmap(img), 40);
+                img.Dispose();
                 progressAmount++;
                 ImageInfo info = new ImageInfo();
                 info.sourceImagePath = file;
@@ -420,11 +432,12 @@ namespace PhotoGalleryMaker
                 zip.BeginUpdate();
                 foreach (ImageInfo info in imgPaths)
                 {
-                    if (zipExportType == ZipExportType.ZIP_SOURCE_IMAGES)
+                    if (zipExportType == ZipExportType.ZIP_SOURCE_IMAGES && File.Exists(info.sourceImagePath))
                     {
                         // The string "index.files\\" has the same length (12) as the
                         // "index.files/" prefix, so "index.files/a_image.jpg" becomes
-                        // "a_image.jpg". Source images are stored under their web file names.
+                        // "a_image.jpg". Source images are stored under their web file names; a
+                        // source that is gone is left out.
                         zip.Add(info.sourceImagePath, info.fullSizeImgPath.Substring("index.files\\".Length));
                     }
                     else if (zipExportType == ZipExportType.ZIP_WEB_IMAGES)

@@ -83,9 +83,12 @@ namespace CustomControls
             set { thumbBorderColor = value; }
         }
 
+        /// <summary>
+        /// True while files wait in the queue or a preview is being built.
+        /// </summary>
         public bool IsLoading
         {
-            get { return myWorker.IsBusy; }
+            get { lock (infoList) { return infoList.Count > 0 || buildingThumbnail; } }
         }
 
         private delegate void AddThumbnailDelegate(Image image, ListViewItem item);
@@ -134,8 +137,10 @@ namespace CustomControls
             this.Disposed += new EventHandler(thumbnailViewDispose);
 
             // The thread is started here and runs for the control's whole lifetime. It is stopped
-            // only in thumbnailViewDispose.
+            // in thumbnailViewDispose, and as a background thread it does not keep the process
+            // alive when the control is never disposed.
             thumbThread = new Thread(new ThreadStart(ThumbnailThread));
+            thumbThread.IsBackground = true;
             thumbThread.Start();
             
 		}
@@ -223,6 +228,8 @@ namespace CustomControls
             // The minus 1 keeps the 1-pixel border inside the bitmap.
             g.DrawRectangle(p, 0, 0, bmpNew.Width - 1, bmpNew.Height - 1);
             bmpTearget.Dispose();
+            p.Dispose();
+            g.Dispose();
 
             return bmpNew;
         }
@@ -281,6 +288,9 @@ namespace CustomControls
             // This overload always uses Wheat, whatever ThumbBorderColor is set to.
             Pen p = new Pen(Color.Wheat, 1);
             g.DrawRectangle(p, 0, 0, bmpTh.Width - 1, bmpTh.Height - 1);
+            bmpTarget.Dispose();
+            p.Dispose();
+            g.Dispose();
 
             return bmpTh;
         }
@@ -315,6 +325,9 @@ namespace CustomControls
 
 			Pen p = new Pen(Color.Wheat, 1);
 			g.DrawRectangle(p, 0, 0, bmpTh.Width - 1, bmpTh.Height - 1);
+			g.Dispose();
+			b.Dispose();
+			p.Dispose();
 
             lock (LargeImageList)
             {
@@ -331,6 +344,8 @@ namespace CustomControls
         private Thread thumbThread;
 
         private bool pauseThumbnailing = false;
+
+        private bool buildingThumbnail = false;
 
         /// <summary>
         /// Pauses the thumbnail process in the queue.
@@ -353,13 +368,15 @@ namespace CustomControls
         /// <summary>
         /// This loop only ends when thumbnailViewDispose aborts the thread. It takes the oldest
         /// queued entry, so previews appear in the order items were added. Pausing is checked only
-        /// between entries, so a preview already being built still finishes.
+        /// between entries, so a preview already being built still finishes. The queue also waits
+        /// while the control has no window handle (not yet shown, or its dialog closed), as the
+        /// previews are handed to the UI thread through it.
         /// </summary>
         private void ThumbnailThread()
         {
             while (true)
             {
-                if ( pauseThumbnailing == false )
+                if ( pauseThumbnailing == false && this.IsHandleCreated )
                 {
                     string file = "";
                     ListViewItem item = null;
@@ -374,6 +391,7 @@ namespace CustomControls
                             // Info was read from index 0, so the first equal entry that Remove
                             // finds is the head itself.
                             infoList.Remove(info);
+                            buildingThumbnail = true;
                         }
                     }
 
@@ -382,8 +400,25 @@ namespace CustomControls
                     if (item != null && file != "")
                     {
                         // Fire off event to draw thumb.
-                        AddThumbnail(GetThumbnail(file), item);
+                        try
+                        {
+                            AddThumbnail(GetThumbnail(file), item);
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // The window handle went away while the preview was built, so the
+                            // entry goes back to the head of the queue until it is shown again.
+                            WorkerInfo info;
+                            info.file = file;
+                            info.lvItem = item;
+
+                            lock (infoList)
+                            {
+                                infoList.Insert(0, info);
+                            }
+                        }
                     }
+                    buildingThumbnail = false;
                 }
                 // The 10 ms sleep stops the loop from spinning while the queue is empty or paused.
                 Thread.Sleep(10);
