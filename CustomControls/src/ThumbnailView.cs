@@ -179,22 +179,22 @@ namespace CustomControls
         /// <returns></returns>
         public static Image GetThumbnail(string fileName, int imgWidth, int imgHeight, Color penColor)
         {
-            Bitmap bmpTearget = null;
+            Bitmap bmpTarget = null;
             try
             {
-                bmpTearget = new Bitmap(fileName);
+                bmpTarget = new Bitmap(fileName);
             }
             catch
             {
                 // An unreadable file still produces a preview: a blank bitmap of the requested
                 // size.
-                bmpTearget = new Bitmap(imgWidth, imgHeight);
+                bmpTarget = new Bitmap(imgWidth, imgHeight);
             }
 
             //make thumb smaller if image is smaller.
-            imgWidth = (bmpTearget.Width > imgWidth ? imgWidth : bmpTearget.Width);
+            imgWidth = (bmpTarget.Width > imgWidth ? imgWidth : bmpTarget.Width);
             // Thumbnails are never enlarged. A 60x40 image with size 95 gives a 60x40 box.
-            imgHeight = (bmpTearget.Height > imgHeight ? imgHeight : bmpTearget.Height);
+            imgHeight = (bmpTarget.Height > imgHeight ? imgHeight : bmpTarget.Height);
 
             //Create a new thumb image
             Bitmap bmpNew;
@@ -205,14 +205,14 @@ namespace CustomControls
             int ImgNewHeight = imgHeight;
 
             //scale to dimensions
-            if (bmpTearget.Width > bmpTearget.Height)
+            if (bmpTarget.Width > bmpTarget.Height)
             {
                 // A 400x300 image in a 95x95 box is drawn at 95 x (300/400 x 95) = 95x71.
-                ImgNewHeight = (int)(((float)bmpTearget.Height / (float)bmpTearget.Width) * ImgNewWidth);
+                ImgNewHeight = (int)(((float)bmpTarget.Height / (float)bmpTarget.Width) * ImgNewWidth);
             }
-            else if (bmpTearget.Width < bmpTearget.Height)
+            else if (bmpTarget.Width < bmpTarget.Height)
             {
-                ImgNewWidth = (int)(((float)bmpTearget.Width / (float)bmpTearget.Height) * ImgNewHeight);
+                ImgNewWidth = (int)(((float)bmpTarget.Width / (float)bmpTarget.Height) * ImgNewHeight);
             }
 
             // This centres the scaled image in the box. For 95x71: x = 47 - 47 = 0, y = 47 - 35 =
@@ -222,12 +222,12 @@ namespace CustomControls
         
             g.PixelOffsetMode = PixelOffsetMode.None;
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-            g.DrawImage(bmpTearget, x, y, ImgNewWidth, ImgNewHeight);
+            g.DrawImage(bmpTarget, x, y, ImgNewWidth, ImgNewHeight);
 
             Pen p = new Pen(penColor, 1);
             // The minus 1 keeps the 1-pixel border inside the bitmap.
             g.DrawRectangle(p, 0, 0, bmpNew.Width - 1, bmpNew.Height - 1);
-            bmpTearget.Dispose();
+            bmpTarget.Dispose();
             p.Dispose();
             g.Dispose();
 
