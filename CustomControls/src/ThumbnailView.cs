@@ -208,11 +208,11 @@ namespace CustomControls
             if (bmpTarget.Width > bmpTarget.Height)
             {
                 // A 400x300 image in a 95x95 box is drawn at 95 x (300/400 x 95) = 95x71.
-                ImgNewHeight = (int)(((float)bmpTarget.Height / (float)bmpTarget.Width) * ImgNewWidth);
+                ImgNewHeight = (int)(((float)bmpTarget.Height / bmpTarget.Width) * ImgNewWidth);
             }
             else if (bmpTarget.Width < bmpTarget.Height)
             {
-                ImgNewWidth = (int)(((float)bmpTarget.Width / (float)bmpTarget.Height) * ImgNewHeight);
+                ImgNewWidth = (int)(((float)bmpTarget.Width / bmpTarget.Height) * ImgNewHeight);
             }
 
             // This centres the scaled image in the box. For 95x71: x = 47 - 47 = 0, y = 47 - 35 =
@@ -256,9 +256,9 @@ namespace CustomControls
 
             //make thumb smaller if image is smaller.
             imgWidth = (bmpTarget.Width > imgWidth ? imgWidth : bmpTarget.Width);
-            float aspect = (float)bmpTarget.Width / (float)bmpTarget.Height;
+            float aspect = (float)bmpTarget.Width / bmpTarget.Height;
             // For an 800x600 source at width 120, the height is ceil(120 / 1.333) = 90.
-            imgHeight = (int)Math.Ceiling((double)(imgWidth / aspect));
+            imgHeight = (int)Math.Ceiling(imgWidth / aspect);
 
             //Create a new thumb image
             Bitmap bmpTh;
@@ -271,11 +271,11 @@ namespace CustomControls
             //scale to dimensions
             if (bmpTarget.Width > bmpTarget.Height)
             {
-                ImgNewHeight = (int)(((float)bmpTarget.Height / (float)bmpTarget.Width) * ImgNewWidth);
+                ImgNewHeight = (int)(((float)bmpTarget.Height / bmpTarget.Width) * ImgNewWidth);
             }
             else if (bmpTarget.Width < bmpTarget.Height)
             {
-                ImgNewWidth = (int)(((float)bmpTarget.Width / (float)bmpTarget.Height) * ImgNewHeight);
+                ImgNewWidth = (int)(((float)bmpTarget.Width / bmpTarget.Height) * ImgNewHeight);
             }
 
             int x = (imgWidth / 2) - (ImgNewWidth / 2);

@@ -150,7 +150,7 @@ namespace PhotoGalleryMaker
                 img = new Bitmap(imgHeight * 4 / 3, imgHeight);
             }
             imgHeight = (img.Height > imgHeight ? imgHeight : img.Height);
-            double aspectRatio = (double)img.Width / (double)img.Height;
+            double aspectRatio = (double)img.Width / img.Height;
             imgWidth = (int)Math.Floor(imgHeight * aspectRatio);
             Image thumb = img.GetThumbnailImage(imgWidth, imgHeight, null, new IntPtr());
             img.Dispose();
@@ -181,7 +181,7 @@ namespace PhotoGalleryMaker
             else
             {
                 imgHeight = (img.Height > imgHeight ? imgHeight : img.Height);
-                double aspectRatio = (double)img.Width / (double)img.Height;
+                double aspectRatio = (double)img.Width / img.Height;
                 imgWidth = (int)(imgHeight * aspectRatio);
             }
             // The output is 24-bit RGB, as the JPEG encoding keeps no alpha.
