@@ -251,7 +251,7 @@ namespace CustomControls
             }
             catch
             {
-                bmpTarget = new Bitmap(imgWidth, (imgWidth * 3 / 4));
+                bmpTarget = new Bitmap(imgWidth, imgHeight);
             }
 
             //make thumb smaller if image is smaller.
