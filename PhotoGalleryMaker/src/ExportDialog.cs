@@ -337,13 +337,13 @@ namespace PhotoGalleryMaker
 
         void ExportPageNoImages()
         {
-            int progress = 0;
+            int progressMin = 0;
             // Two steps per image plus one for the HTML, so 10 images give 21. This matches
             // ExportPageComplete so both bars use the same scale.
             int progressMax = imageList.Count * 2 + 1;
             int progressAmount = 0;
             string executableDirectory = Path.GetDirectoryName(Application.ExecutablePath);
-            UpdateStatus("Creating directories...", progress, progressMax, progressAmount);
+            UpdateStatus("Creating directories...", progressMin, progressMax, progressAmount);
             // Falls back to the default stylesheet when the chosen colour scheme has no CSS file.
             if (File.Exists(executableDirectory + "\\res\\mainstyle" + colorScheme + ".css"))
             {
@@ -357,13 +357,13 @@ namespace PhotoGalleryMaker
             }
             CopyAllFiles(executableDirectory + "\\res\\highslide", directoryPath + "\\highslide", true);
             List<ImageInfo> imgPaths = new List<ImageInfo>();
-            UpdateStatus("Processing images...", progress, progressMax, progressAmount);            
+            UpdateStatus("Processing images...", progressMin, progressMax, progressAmount);            
             foreach (ListViewItem item in imageList)
             {                
                 string file = item.Tag.ToString();
                 string fileName = Path.GetFileNameWithoutExtension(file);
                 string ext = Path.GetExtension(file);
-                UpdateStatus("Processing images... " + fileName + ext, progress, progressMax, progressAmount);
+                UpdateStatus("Processing images... " + fileName + ext, progressMin, progressMax, progressAmount);
                 // Counts the same two steps as the full export, even though no image is written
                 // here.
                 progressAmount++;
@@ -375,20 +375,20 @@ namespace PhotoGalleryMaker
                 imgPaths.Add(info);
                 Thread.Sleep(1);
             }            
-            UpdateStatus("Generating HTML...", progress, progressMax, progressAmount);
+            UpdateStatus("Generating HTML...", progressMin, progressMax, progressAmount);
             WriteIndexHtml(directoryPath + "\\index.html", imgPaths);
-            UpdateStatus("Done!", progress, progressMax, progressMax);
+            UpdateStatus("Done!", progressMin, progressMax, progressMax);
         }
         
         void ExportPageComplete()
         {
             // Must come before the stylesheet is copied into this folder.
             Directory.CreateDirectory(directoryPath + "\\index.files");
-            int progress = 0;
+            int progressMin = 0;
             int progressMax = imageList.Count * 2 + 1;
             int progressAmount = 0;
             string executableDirectory = Path.GetDirectoryName(Application.ExecutablePath);
-            UpdateStatus("Creating directories...", progress, progressMax, progressAmount);
+            UpdateStatus("Creating directories...", progressMin, progressMax, progressAmount);
             if (File.Exists(executableDirectory + "\\res\\mainstyle" + colorScheme + ".css"))
             {
                 File.Copy(executableDirectory + "\\res\\mainstyle" + colorScheme + ".css", directoryPath + "\\index.files\\mainstyle.css", true);
@@ -399,13 +399,13 @@ namespace PhotoGalleryMaker
             }
             CopyAllFiles(executableDirectory + "\\res\\highslide", directoryPath + "\\highslide", true);
             List<ImageInfo> imgPaths = new List<ImageInfo>();            
-            UpdateStatus("Processing images...", progress, progressMax, progressAmount);
+            UpdateStatus("Processing images...", progressMin, progressMax, progressAmount);
             foreach (ListViewItem item in imageList)
             {                
                 string file = item.Tag.ToString();
                 string fileName = Path.GetFileNameWithoutExtension(file);
                 string ext = Path.GetExtension(file);
-                UpdateStatus("Processing images... " + fileName + ext, progress, progressMax, progressAmount);
+                UpdateStatus("Processing images... " + fileName + ext, progressMin, progressMax, progressAmount);
                 Image img_thumb = GetThumbnail(file, thumbnailHeight);
                 // The file keeps the source extension but is always JPEG-encoded; thumbnails use
                 // quality 50 and full images use 40.
@@ -450,10 +450,10 @@ namespace PhotoGalleryMaker
             }
             // The HTML is written after the zip, so the "download all photos" link points to a
             // finished archive.
-            UpdateStatus("Generating HTML...", progress, progressMax, progressAmount);
+            UpdateStatus("Generating HTML...", progressMin, progressMax, progressAmount);
             WriteIndexHtml(directoryPath + "\\index.html", imgPaths);
             // Passing progressMax makes UpdateStatus close the dialog.
-            UpdateStatus("Done!", progress, progressMax, progressMax);
+            UpdateStatus("Done!", progressMin, progressMax, progressMax);
         }
 
         private void btnClose_Click(object sender, EventArgs e)
