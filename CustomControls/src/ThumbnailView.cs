@@ -496,7 +496,7 @@ namespace CustomControls
             BeginUpdate();
 
             // iterate through the list and build the work items for the thumbnail thread.
-            List<WorkerInfo> myStack = new List<WorkerInfo>();
+            List<WorkerInfo> batch = new List<WorkerInfo>();
             foreach (string file in fileList)
             {
                 ListViewItem li = Items.Add(Path.GetFileName(file));
@@ -508,9 +508,9 @@ namespace CustomControls
                 info.file = file;
                 info.lvItem = li;
 
-                lock ( myStack )
+                lock ( batch )
                 {
-                    myStack.Add(info);
+                    batch.Add(info);
                 }
             }
 
@@ -520,7 +520,7 @@ namespace CustomControls
             // list order.
             lock ( infoList )
             {
-                infoList.AddRange(myStack);
+                infoList.AddRange(batch);
             }
         }
         /// <summary>
